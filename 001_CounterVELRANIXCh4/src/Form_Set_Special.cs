@@ -450,7 +450,7 @@ namespace Counter_VELRANIX_Ch4 {
             if (IO_Manage != null) {
                 for (int c = 0; c < IO_Manage.Length; c++) {
                     IO_Manage[c].chk_timer.Enabled = false;
-                    if (IO_Manage[c].sr_port.Status == Serial.STATUS.OPENED) {
+                    if (IO_Manage[c].sr_port.Status == Serial.STATUS.Open) {
                         IO_Manage[c].sr_port.Close_Proc();
                     }
                 }
@@ -1371,11 +1371,11 @@ namespace Counter_VELRANIX_Ch4 {
                     // 送受信管理テーブルにデータの登録
                     for (n = 0; n < this.IO_Manage.Length; n++) {
                         // Open port status initialized to "Normal close"
-                        if (IO_Manage[n].sr_port.Status == Serial.STATUS.CLOSED) {
+                        if (IO_Manage[n].sr_port.Status == Serial.STATUS.Close) {
                             // Link settings: 38400 baud with even parity.
-                            IO_Manage[n].sr_port.Open_Proc(IO_Manage[n].Port_Name, 38400, Serial.PARITY.EVEN);
+                            IO_Manage[n].sr_port.Open_Proc(IO_Manage[n].Port_Name, 38400, Serial.PARITY.Even);
                         }
-                        if (IO_Manage[n].sr_port.Status == Serial.STATUS.OPENED) {
+                        if (IO_Manage[n].sr_port.Status == Serial.STATUS.Open) {
                             IO_Manage[n].send_p = 0;
                             // Results are written into the column to the right of the setting
                             // column being sent.
@@ -1497,7 +1497,6 @@ namespace Counter_VELRANIX_Ch4 {
             dGView.AllowUserToDeleteRows = false;
             dGView.AllowUserToResizeColumns = false;
             dGView.AllowUserToResizeRows = false;
-            dGView.FirstDisplayedCell = null;
             return width + 1;
         }
 
@@ -1729,7 +1728,7 @@ namespace Counter_VELRANIX_Ch4 {
                                         IO_Manage[n].send_p++;
                                         string msg1 = Set_Command[IO_Manage[n].send_p].ToString();
                                         IO_Manage[n].send_msg = msg1;
-                                        if (IO_Manage[n].sr_port.Status == Serial.STATUS.OPENED)
+                                        if (IO_Manage[n].sr_port.Status == Serial.STATUS.Open)
                                         {
                                             if (IO_Manage[n].sr_port.Send(msg1))
                                             {
@@ -1807,14 +1806,14 @@ namespace Counter_VELRANIX_Ch4 {
             if (sel_ch < 0) sel_ch = 0;
             dGV_Set[col, sel_ch].Value = msg;
             Cur_Cell_ReLease(dGV_Set);
-            if (IO_Manage[n].sr_port.Status == Serial.STATUS.OPENED) {
+            if (IO_Manage[n].sr_port.Status == Serial.STATUS.Open) {
                 // Port closed
                 IO_Manage[n].sr_port.Close_Proc();
-                this.lst_COM_Port.Enabled = true;
-                if (Equipment == CONNECTION.IO_Interface) {
-                    btn_Set.Enabled = true;
-                    btn_Set.BackColor = Color.SandyBrown;
-                }
+            }
+            this.lst_COM_Port.Enabled = true;
+            if (Equipment == CONNECTION.IO_Interface) {
+                btn_Set.Enabled = true;
+                btn_Set.BackColor = Color.SandyBrown;
             }
         }
 

@@ -20,7 +20,8 @@ namespace WinForm_Class_VELRANIX
         public enum Model_VER
         {
             NORMAL,
-            VELRANIX_SINGLE
+            VELRANIX_SINGLE,
+            DEMO
         }
         private ComPortControl.Model_VER model_ver;
 

@@ -10,12 +10,6 @@ namespace WinForm_Class_VELRANIX
         private delegate void Message_Byte_Delegate(Byte[] data);
         private delegate void Message_String_Delegate(String data);
         public enum METHOD {TCP_IP, SERIAL };
-        public enum Model_VER {NORMAL, DEMO};
-        public delegate void AbortDelegate(Object sender, string portname);
-        public delegate void GuideDelegate(Object sender, string message);
-        public delegate void ChangeDelegate(Object sender, EventArgs e);
-        public delegate void IgnoreDelegate(Object sender, string portname);
-        public delegate void SendDelegate(Object sender, string message);
     }
     /// <summary>
     /// Serial port that keeps its own reference to the base stream opened by Open, so Dispose can
