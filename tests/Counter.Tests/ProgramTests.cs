@@ -87,14 +87,19 @@ namespace Counter.Tests
             UI.Raise(Grid(d), "OnCellEndEdit", new DataGridViewCellEventArgs(col, row));
         }
 
-        private static void Click(Form_Set_Special d, int col, int row, MouseButtons button)
+        private static DataGridViewCellMouseEventArgs Mouse_Args(int col, int row, MouseButtons button)
         {
-            UI.Raise(Grid(d), "OnCellMouseClick", new DataGridViewCellMouseEventArgs(col, row, 5, 5, new MouseEventArgs(button, 1, 5, 5, 0)));
+            return new DataGridViewCellMouseEventArgs(col, row, 5, 5, new MouseEventArgs(button, 1, 5, 5, 0));
+        }
+
+        private static void Click(Form_Set_Special d, int col, int row)
+        {
+            UI.Raise(Grid(d), "OnCellMouseClick", Mouse_Args(col, row, MouseButtons.Left));
         }
 
         private static void Header_Click(Form_Set_Special d, int col)
         {
-            UI.Raise(Grid(d), "OnColumnHeaderMouseClick", new DataGridViewCellMouseEventArgs(col, -1, 5, 5, new MouseEventArgs(MouseButtons.Left, 1, 5, 5, 0)));
+            UI.Raise(Grid(d), "OnColumnHeaderMouseClick", Mouse_Args(col, -1, MouseButtons.Left));
         }
 
         private static string Body(string[] values)
@@ -179,22 +184,22 @@ namespace Counter.Tests
             {
                 foreach (string expected in new[] { "On", "Off", "" })
                 {
-                    Click(d, 4, 1, MouseButtons.Left);
+                    Click(d, 4, 1);
                     Assert.Equal(expected, Cell(d, 4, 1));
                 }
                 foreach (string expected in new[] { "UnLock", "Lock", "" })
                 {
-                    Click(d, 6, 9, MouseButtons.Left);
+                    Click(d, 6, 9);
                     Assert.Equal(expected, Cell(d, 6, 9));
                 }
                 // Delete clears the cell picked with a left click.
-                Click(d, 2, 2, MouseButtons.Left);
+                Click(d, 2, 2);
                 UI.Raise(Grid(d), "OnKeyDown", new KeyEventArgs(Keys.Delete));
                 Assert.Equal("", Cell(d, 2, 2));
                 Assert.Equal("60", Cell(d, 2, 3));
                 // Right click on a channel header, then Clear empties that column.
                 // Mono's OnCellMouseClick cannot take a header row, so the grid's handler is called.
-                UI.Call(d, "dGV_Set_CellMouseClick", Grid(d), new DataGridViewCellMouseEventArgs(2, -1, 5, 5, new MouseEventArgs(MouseButtons.Right, 1, 5, 5, 0)));
+                UI.Call(d, "dGV_Set_CellMouseClick", Grid(d), Mouse_Args(2, -1, MouseButtons.Right));
                 UI.Get<ToolStripMenuItem>(d, "popmnu_Clear").PerformClick();
                 UI.Get<ContextMenuStrip>(d, "mnu_Popup").Close();
                 Assert.All(Enumerable.Range(0, 11), r => Assert.Equal("", Cell(d, 2, r)));

@@ -121,20 +121,15 @@ namespace WinForm_Class_VELRANIX
                 lbl.BackColor = Color.White;
                 lbl.BorderStyle = BorderStyle.FixedSingle;
                 lbl.TextAlign = ContentAlignment.MiddleCenter;
-                if (lbl == lbl_System_Use)
-                {
-                    lbl.Click += new EventHandler(this.lbl_System_Use_Click);
-                }
-                else if (lbl == lbl_Ope_Lock)
-                {
-                    lbl.Click += new EventHandler(this.lbl_Ope_Lock_Click);
-                }
-                else
-                {
-                    lbl.Click += new EventHandler(this.lbl_Other_Click);
-                }
                 lbl.MouseEnter += new EventHandler(this.lbl_MouseEnter);
                 lbl.MouseLeave += new EventHandler(this.lbl_MouseLeave);
+            }
+            this.lbl_System_Use.Click += new EventHandler(this.lbl_System_Use_Click);
+            this.lbl_Ope_Lock.Click += new EventHandler(this.lbl_Ope_Lock_Click);
+            foreach (Label lbl in new Label[] { lbl_Base_Count, lbl_Count_Timer, lbl_Work_Reset, lbl_REV_Timer,
+                lbl_System_Set, lbl_Over_Short, lbl_Ignore_Time })
+            {
+                lbl.Click += new EventHandler(this.lbl_Other_Click);
             }
             this.pic_Reset_Count = New_Lamp(pnl_Connect, "pic_Reset_Count", 475, 242, 20);
             this.pic_Reset_Count.Click += new EventHandler(this.pic_Reset_Count_Click);
