@@ -765,7 +765,7 @@ namespace Counter_VELRANIX_Ch4 {
                 // before then are not queued.
                 this.IO_Manage[p].Ignore_Flag = true;
                 this.IO_Manage[p].finish_flag = true;
-                this.IO_Manage[p].rcv_msg = new ArrayList();
+                this.IO_Manage[p].rcv_msg = ArrayList.Synchronized(new ArrayList());
                 this.IO_Manage[p].sr_port = new Serial();
                 this.IO_Manage[p].sr_port.ID = p;
                 this.IO_Manage[p].sr_port.ReceiveMessage -= new Serial.ReceiveDelegate(this.sr_port_ReceiveMessage);
@@ -1793,7 +1793,8 @@ namespace Counter_VELRANIX_Ch4 {
         /// <param name="res_info">受信ボードINDEXと表示メッセージ</param>
         private void NG_Response(RES_INFO res_info) {
             // Ends the exchange for this port. The message is placed on the row of the last
-            // command sent (send_p-1, and never below row 0), and the port is closed.
+            // command sent (send_p-1 after "Sa" in IO_Interface mode, send_p in Driver mode, and
+            // never below row 0), and the port is closed.
             int n = res_info.no;
             int sel_ch;
             int col;
@@ -1801,7 +1802,7 @@ namespace Counter_VELRANIX_Ch4 {
             IO_Manage[n].chk_timer.Enabled = false;
             IO_Manage[n].finish_flag = true;    // Send & Receive end
             IO_Manage[n].Ignore_Flag = true;
-            sel_ch = IO_Manage[n].send_p - 1;
+            sel_ch = (Equipment == CONNECTION.IO_Interface) ? IO_Manage[n].send_p - 1 : IO_Manage[n].send_p;
             col = IO_Manage[n].col;
             if (sel_ch < 0) sel_ch = 0;
             dGV_Set[col, sel_ch].Value = msg;

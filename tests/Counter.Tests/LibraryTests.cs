@@ -168,14 +168,18 @@ namespace Counter.Tests
             Assert.Equal("Date Time,No,Judge,Act. Time(ms)", lines[0]);
             Assert.EndsWith(",12,OK,350", lines[1]);
             Assert.EndsWith(",,NG,400", lines[2]);
+            // A time that is not a number is shown and logged as it came.
+            Receive("E:4,---");
+            Assert.Equal("---", Field<Label>("lbl_Time").Text);
+            Assert.EndsWith(",,NG,---", File.ReadAllLines(Csv_File())[3]);
 
             // Reopening a file with rows adds one blank separator line; closing stops logging.
             Assert.True((bool)UI.Call(ctl, "SaveFile_Open_Close", true, "COM1_"));
-            Assert.Equal("", File.ReadAllLines(Csv_File())[3]);
+            Assert.Equal("", File.ReadAllLines(Csv_File())[4]);
             ctl.Serial_Close();
             Receive("D:13,360");
             Assert.Equal("13", Field<Label>("lbl_Count").Text);
-            Assert.Equal(4, File.ReadAllLines(Csv_File()).Length);
+            Assert.Equal(5, File.ReadAllLines(Csv_File()).Length);
         }
 
         [Fact]
@@ -198,7 +202,7 @@ namespace Counter.Tests
         }
 
         [Fact]
-        public void Without_Open_Port_Commands_Go_To_The_Host_And_Clear_Empties_The_List()
+        public void Commands_Go_To_The_Host_Without_Open_Port_A_Count_Needs_Its_Number_And_Clear_Empties_The_List()
         {
             UI.Raise(Field<PictureBox>("pic_Reset_Count"), "OnClick", EventArgs.Empty);
             Assert.Equal(new[] { "SL" }, sent);
@@ -209,6 +213,20 @@ namespace Counter.Tests
             Assert.Equal(new[] { "SL", "Qn" }, sent);
             Field<Button>("btn_Clear").PerformClick();
             Assert.Empty(Field<ListBox>("lst_Rcv_Msg").Items);
+
+            // With the port open, Send is offered for a count command only with a number.
+            Serial sr = Field<Serial>("sr_Port");
+            UI.Set(sr, "status", Serial.STATUS.Open);
+            ComboBox box = Field<ComboBox>("cmb_Command");
+            Button send = Field<Button>("btn_Send");
+            box.Text = "Sc:7";
+            Assert.True(send.Enabled);
+            Assert.Equal("Sc:007", Field<string>("Set_Command"));
+            box.Text = "Sc:";
+            Assert.False(send.Enabled);
+            box.Text = "Sc:7x";
+            Assert.False(send.Enabled);
+            UI.Set(sr, "status", Serial.STATUS.Close);
         }
     }
 }

@@ -330,6 +330,17 @@ namespace Counter.Tests
                     UI.Get<Button>(d, "btn_Set").PerformClick();
                     Assert.Equal("X", Cell(d, 3, 0));
                     Assert.True(ports.Enabled);
+                    // In Driver mode a wrong reply marks the row of the command sent, Count(n) for Sn.
+                    Array io = UI.Get<Array>(d, "IO_Manage");
+                    object port = io.GetValue(0);
+                    UI.Set(port, "Ignore_Flag", false);
+                    UI.Set(port, "send_p", 2);
+                    UI.Set(port, "send_msg", "Sn:05");
+                    io.SetValue(port, 0);
+                    UI.Call(UI.Get<Serial>(port, "sr_port"), "Receive_Message", "An:09");
+                    UI.Pump(50);
+                    Assert.Equal("NG", Cell(d, 3, 2));
+                    Assert.Equal("", Cell(d, 3, 1));
                     d.Close();
                     return true;
                 });

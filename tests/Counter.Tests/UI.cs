@@ -23,6 +23,11 @@ namespace Counter.Tests
             return (T)o.GetType().GetField(field, Any).GetValue(o);
         }
 
+        public static void Set(object o, string field, object value)
+        {
+            o.GetType().GetField(field, Any).SetValue(o, value);
+        }
+
         public static object Call(object o, string method, params object[] args)
         {
             try

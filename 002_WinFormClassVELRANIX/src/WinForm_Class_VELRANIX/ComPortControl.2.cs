@@ -371,8 +371,7 @@ namespace WinForm_Class_VELRANIX
                                         this.lbl_Result.Text = "Fail";
                                         this.lbl_Result.BackColor = Color.Red;
                                         // The value is "count,time". A non-numeric time is shown
-                                        // raw, but the int.Parse in the CSV line below still
-                                        // throws for it, so no row is written in that case.
+                                        // and logged raw.
                                         string[] tmpE = result_Array[1].Split(',');
                                         try
                                         {
@@ -384,7 +383,7 @@ namespace WinForm_Class_VELRANIX
                                         }
                                         // The CSV row matches the header "Date Time,No,Judge,Act.
                                         // Time(ms)". Fail rows leave the No column empty.
-                                        ctrl_msg = DT + ",," + "NG," + int.Parse(tmpE[1]);
+                                        ctrl_msg = DT + ",," + "NG," + this.lbl_Time.Text;
                                         if (!this.File_Write_Msg(ctrl_msg))
                                         {
                                         }
@@ -402,7 +401,7 @@ namespace WinForm_Class_VELRANIX
                                         {
                                             this.lbl_Time.Text = tmpOK[1];
                                         }
-                                        ctrl_msg = DT + "," + int.Parse(tmpOK[0]) + "," + "OK," + int.Parse(tmpOK[1]);
+                                        ctrl_msg = DT + "," + int.Parse(tmpOK[0]) + "," + "OK," + this.lbl_Time.Text;
                                         if (!this.File_Write_Msg(ctrl_msg))
                                         {
                                         }
@@ -456,7 +455,7 @@ namespace WinForm_Class_VELRANIX
                                                 {
                                                     this.lbl_Time.Text = tmpRv[1];
                                                 }
-                                                ctrl_msg = DT + "," + int.Parse(tmpRv[0]) + "," + "RV," + int.Parse(tmpRv[1]);
+                                                ctrl_msg = DT + "," + int.Parse(tmpRv[0]) + "," + "RV," + this.lbl_Time.Text;
                                                 if (!this.File_Write_Msg(ctrl_msg))
                                                 {
                                                 }
@@ -514,12 +513,13 @@ namespace WinForm_Class_VELRANIX
                                 // the key. The first entry that contains that character at a
                                 // position after index 0 is removed. The next queued command is
                                 // sent only when a match was found and commands remain. When
-                                // nothing matches, i equals Count, so nothing is resent.
+                                // nothing matches, Count stays at pending, so nothing is resent.
                                 if (Send_Command.Count > 0)
                                 {
                                     int count = result_Array[0].Length - 1;
                                     string cmdhh = result_Array[0].Substring(count, 1);
                                     int i = 0;
+                                    int pending = Send_Command.Count;
                                     for (; i < Send_Command.Count; i++)
                                     {
                                         if (Send_Command[i].ToString().IndexOf(cmdhh, 0) > 0)
@@ -530,7 +530,7 @@ namespace WinForm_Class_VELRANIX
                                     }
                                     if (Send_Command.Count > 0)
                                     {
-                                        if (i < Send_Command.Count)
+                                        if (Send_Command.Count < pending)
                                         {
                                             this.Send_Command_Message(Send_Command[0].ToString());
                                         }
@@ -566,9 +566,10 @@ namespace WinForm_Class_VELRANIX
             {
                 if (this.FileName != "")
                 {
-                    System.IO.StreamWriter sw = new System.IO.StreamWriter(FileName, true, encoding);
-                    sw.WriteLine(msg);
-                    sw.Close();
+                    using (System.IO.StreamWriter sw = new System.IO.StreamWriter(FileName, true, encoding))
+                    {
+                        sw.WriteLine(msg);
+                    }
                 }
                 return true;
             }
@@ -718,6 +719,7 @@ namespace WinForm_Class_VELRANIX
                 Pen pen = new Pen(Color.Red, wd * 2 / 3);
                 g.DrawLine(pen, pt1, pt2);
                 g.DrawLine(pen, pt1.X, pt2.Y, pt2.X, pt1.Y);
+                pen.Dispose();
 
             }
             else
@@ -740,11 +742,13 @@ namespace WinForm_Class_VELRANIX
             LinearGradientBrush lgbr = new LinearGradientBrush(p1, p2, Color.White, clr2);
             lgbr.GammaCorrection = true;
             g.FillEllipse(lgbr, p1.X, p1.Y, p2.X, p2.Y);
+            lgbr.Dispose();
             PointF p3 = new Point(1, 1);
             PointF p4 = new Point(pbx.Width - 2, pbx.Height - 2);
             LinearGradientBrush brush = new LinearGradientBrush(p1, p2, clr1, clr2);
             brush.GammaCorrection = true;
             g.FillEllipse(brush, p3.X, p3.Y, p4.X, p4.Y);
+            brush.Dispose();
         }
 
         #endregion
@@ -813,7 +817,13 @@ namespace WinForm_Class_VELRANIX
             if (rate > 0)
             {
                 font = new Font(lbl_Reseult_Font.FontFamily, lbl_Reseult_Font.Size * rate);
+                // The previous scaled font is released; the design font stays for later resizes.
+                Font old = this.lbl_Result.Font;
                 this.lbl_Result.Font = font;
+                if (old != lbl_Reseult_Font)
+                {
+                    old.Dispose();
+                }
             }
         }
         #endregion

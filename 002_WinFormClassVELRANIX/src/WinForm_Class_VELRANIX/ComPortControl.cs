@@ -25,7 +25,7 @@ namespace WinForm_Class_VELRANIX
         }
         private ComPortControl.Model_VER model_ver;
 
-        private ArrayList rcv_Msg = new ArrayList();
+        private ArrayList rcv_Msg = ArrayList.Synchronized(new ArrayList());
         private string driver_type = "";
         private string port_name;
         private int lbl_Result_Width;
@@ -260,7 +260,7 @@ namespace WinForm_Class_VELRANIX
             Serial_Close_Proc();
             // Going back to the connection panel keeps the user on a view where the link can be
             // reopened.
-            if (!tsl_Connect.Visible)
+            if (tsl_Connect.Enabled)
             {
                 tsl_Connect_Click(tsl_Connect, new System.EventArgs());
             }
@@ -552,7 +552,7 @@ namespace WinForm_Class_VELRANIX
                             ignore_detect = true;
                             pic_Reset.Tag = "Gray";
                             pic_Reset.Refresh();
-                            rcv_Msg = new ArrayList();
+                            rcv_Msg = ArrayList.Synchronized(new ArrayList());
                             Send_Command = new ArrayList();
                             Send_Command.Add("INIT");
                             btn_Open.Text = "DisConn.";
@@ -623,6 +623,8 @@ namespace WinForm_Class_VELRANIX
         }
         private void Serial_Close_Proc()
         {
+            // No reply is awaited once the link is closed.
+            tmr_Response.Enabled = false;
             if (sr_Port.Status == Serial_Port.Serial.STATUS.Open)
             {
                 // Close_Proc is called only on an open port. The UI reset and log file close
@@ -696,20 +698,26 @@ namespace WinForm_Class_VELRANIX
                     case "SC":
                     case "Sc":
                         lbl_Array[2].Tag = result[0] + ":";
-                        if (result.Length > 1 && result[1] != "")
+                        float count;
+                        if (result.Length > 1 && float.TryParse(result[1], out count))
                         {
                             // Timer counts are kept with two decimals and pulse counts as whole
-                            // numbers padded to three digits, e.g. 7 becomes "007". float.Parse
-                            // throws on text that is not numeric.
+                            // numbers padded to three digits, e.g. 7 becomes "007".
                             if (driver_type == "Timer")
                             {
-                                result[1] = String.Format("{0:0.00}", float.Parse(result[1]));
+                                result[1] = String.Format("{0:0.00}", count);
                             }
                             else
                             {
-                                result[1] = String.Format("{0:000}", float.Parse(result[1]));
+                                result[1] = String.Format("{0:000}", count);
                             }
                             Set_Command = result[0] + ":" + result[1];
+                        }
+                        else
+                        {
+                            // A count command without a number is not offered for sending.
+                            btn_Send.Enabled = false;
+                            btn_Send.BackColor = System.Drawing.Color.PeachPuff;
                         }
                         break;
                     default:
@@ -894,8 +902,8 @@ namespace WinForm_Class_VELRANIX
                 if (lbl.Text != "")
                 {
                     // Clicking a setting label sends its set command with the opposite of the
-                    // shown state: "On" sends 0 and anything else sends 1. An empty label sends
-                    // nothing.
+                    // shown state: "AP:0" shows "On", so "On" sends 1 and anything else sends 0.
+                    // An empty label sends nothing.
                     if (lbl.Text == "On")
                     {
                         tmp = tmp + "1";
