@@ -597,7 +597,6 @@ namespace WinForm_Class_VELRANIX
             }
             else
             {
-                tmr_Response.Enabled = false;
                 Serial_Close_Proc();
                 btn_Open_MouseEnter(btn_Open, e);
             }
