@@ -82,7 +82,7 @@ namespace Counter.Tests
         [Fact]
         public void Port_List_Refresh_Without_Ports_Leaves_Connect_Disabled()
         {
-            Assert.Equal("Ch 1", Field<Label>("label11").Text);
+            Assert.Equal("Ch 1", Field<Label>("lbl_Connect_Header").Text);
             Assert.Empty(Field<ComboBox>("cmb_Port").Items);
             Assert.False(Field<Button>("btn_Open").Enabled);
             Assert.Equal("Connect", Field<Button>("btn_Open").Text);

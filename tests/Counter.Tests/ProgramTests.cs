@@ -126,7 +126,7 @@ namespace Counter.Tests
                     return false;
                 }
                 ComPortControl[] panels = frm.Controls.Cast<Control>().SelectMany(c => c.Controls.OfType<ComPortControl>()).ToArray();
-                Assert.Equal(new[] { "Ch 1", "Ch 2", "Ch 3", "Ch 4" }, panels.Select(p => UI.Get<Label>(p, "label11").Text));
+                Assert.Equal(new[] { "Ch 1", "Ch 2", "Ch 3", "Ch 4" }, panels.Select(p => UI.Get<Label>(p, "lbl_Connect_Header").Text));
                 Assert.All(panels, p => Assert.True(p.Visible));
                 // A panel's guide message shows in the main window's status bar.
                 UI.Raise(UI.Get<ComboBox>(panels[2], "cmb_Port"), "OnMouseEnter", EventArgs.Empty);

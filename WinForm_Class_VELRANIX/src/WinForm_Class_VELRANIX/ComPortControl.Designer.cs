@@ -25,12 +25,12 @@ namespace WinForm_Class_VELRANIX
             this.pnl_Data = new Panel();
             this.gp_Color = new GroupBox();
             this.txt_Dummy = new TextBox();
-            this.tsl_Timer = new Timer(this.components);
+            this.tmr_Panel_Slide = new Timer(this.components);
             this.tmr_Reset = new Timer(this.components);
             this.tmr_Response = new Timer(this.components);
             this.tmr_Torque = new Timer(this.components);
             this.tmr_Port_Check = new Timer(this.components);
-            this.tmr_Combp_Sel = new Timer(this.components);
+            this.tmr_Combo_Sel = new Timer(this.components);
             this.SuspendLayout();
             // 
             // toolStrip1
@@ -68,8 +68,8 @@ namespace WinForm_Class_VELRANIX
             // 
             // pnl_Connect: port, received messages, command box and the driver's settings
             // 
-            this.label11 = New_Label(pnl_Connect, "label11", "", 5, 5, 60, 22);
-            this.label11.Font = new Font(this.Font, FontStyle.Bold);
+            this.lbl_Connect_Header = New_Label(pnl_Connect, "lbl_Connect_Header", "", 5, 5, 60, 22);
+            this.lbl_Connect_Header.Font = new Font(this.Font, FontStyle.Bold);
             this.channelNoALabel = New_Label(pnl_Connect, "channelNoALabel", "", 70, 5, 60, 22);
             this.lbl_Comm = New_Label(pnl_Connect, "lbl_Comm", "COM Port", 135, 5, 70, 22);
             this.cmb_Port = new ComboBox();
@@ -155,8 +155,8 @@ namespace WinForm_Class_VELRANIX
             // 
             // pnl_Data: the five lamps with their captions, the result, count and time
             // 
-            this.label10 = New_Label(pnl_Data, "label10", "", 5, 5, 60, 22);
-            this.label10.Font = new Font(this.Font, FontStyle.Bold);
+            this.lbl_Data_Header = New_Label(pnl_Data, "lbl_Data_Header", "", 5, 5, 60, 22);
+            this.lbl_Data_Header.Font = new Font(this.Font, FontStyle.Bold);
             this.channelNoBLabel = New_Label(pnl_Data, "channelNoBLabel", "", 70, 5, 60, 22);
             this.pic_Work = New_Lamp(pnl_Data, "pic_Work", 20, 30, 60);
             this.pic_Lever_Ope = New_Lamp(pnl_Data, "pic_Lever_Ope", 130, 30, 60);
@@ -182,7 +182,7 @@ namespace WinForm_Class_VELRANIX
             this.label4 = New_Label(pnl_Data, "label4", "/", 350, 125, 20, 50);
             this.lbl_Base_No = New_Label(pnl_Data, "lbl_Base_No", "0", 370, 125, 110, 50);
             this.lbl_Time = New_Label(pnl_Data, "lbl_Time", "0", 240, 185, 240, 50);
-            this.label5 = New_Label(pnl_Data, "label5", "pulse", 485, 200, 60, 30);
+            this.lbl_Time_Unit = New_Label(pnl_Data, "lbl_Time_Unit", "pulse", 485, 200, 60, 30);
             foreach (Label lbl in new Label[] { lbl_Count, label4, lbl_Base_No, lbl_Time })
             {
                 lbl.Font = new Font(this.Font.FontFamily, 24F, FontStyle.Bold);
@@ -209,18 +209,18 @@ namespace WinForm_Class_VELRANIX
             // 
             // Timers
             // 
-            this.tsl_Timer.Interval = 10;
-            this.tsl_Timer.Tick += new EventHandler(this.tsl_Timer_Tick);
+            this.tmr_Panel_Slide.Interval = 10;
+            this.tmr_Panel_Slide.Tick += new EventHandler(this.tmr_Panel_Slide_Tick);
             this.tmr_Reset.Interval = 500;
             this.tmr_Reset.Tick += new EventHandler(this.tmr_Reset_Tick);
             this.tmr_Torque.Interval = 500;
             this.tmr_Torque.Tick += new EventHandler(this.tmr_Reset_Tick);
-            this.tmr_Response.Interval = Conect_Check_Time;
+            this.tmr_Response.Interval = Connect_Check_Time;
             this.tmr_Response.Tick += new EventHandler(this.tmr_Response_Tick);
             this.tmr_Port_Check.Interval = 1000;
             this.tmr_Port_Check.Tick += new EventHandler(this.tmr_Port_Check_Tick);
-            this.tmr_Combp_Sel.Interval = 100;
-            this.tmr_Combp_Sel.Tick += new EventHandler(this.tmr_Combp_Sel_Tick);
+            this.tmr_Combo_Sel.Interval = 100;
+            this.tmr_Combo_Sel.Tick += new EventHandler(this.tmr_Combo_Sel_Tick);
             // 
             // ComPortControl
             // 
@@ -228,7 +228,7 @@ namespace WinForm_Class_VELRANIX
             this.Controls.Add(this.toolStrip1);
             this.Name = "ComPortControl";
             this.Size = new Size(640, 270);
-            this.Load += new EventHandler(this.UserControl2_Load);
+            this.Load += new EventHandler(this.ComPortControl_Load);
             this.ResumeLayout(false);
         }
 

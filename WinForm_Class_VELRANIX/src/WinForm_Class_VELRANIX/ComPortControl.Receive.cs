@@ -54,7 +54,6 @@ namespace WinForm_Class_VELRANIX
 
         private void lbl_MouseLeave(object sender, System.EventArgs e)
         {
-            Label lbl = (Label)sender;
             this.Guide_Message("");
             this.Cursor = Cursors.Default;
         }
@@ -151,7 +150,7 @@ namespace WinForm_Class_VELRANIX
 
 
 
-        #region Receive massege
+        #region Receive message
 
 
         /// <summary>
@@ -516,13 +515,12 @@ namespace WinForm_Class_VELRANIX
                                 // nothing matches, Count stays at pending, so nothing is resent.
                                 if (Send_Command.Count > 0)
                                 {
-                                    int count = result_Array[0].Length - 1;
-                                    string cmdhh = result_Array[0].Substring(count, 1);
+                                    string key_char = result_Array[0].Substring(result_Array[0].Length - 1, 1);
                                     int i = 0;
                                     int pending = Send_Command.Count;
                                     for (; i < Send_Command.Count; i++)
                                     {
-                                        if (Send_Command[i].ToString().IndexOf(cmdhh, 0) > 0)
+                                        if (Send_Command[i].ToString().IndexOf(key_char, 0) > 0)
                                         {
                                             this.Send_Command.RemoveAt(i);
                                             break;
@@ -589,11 +587,11 @@ namespace WinForm_Class_VELRANIX
 
 
 
-        #region First_Recieve: First of receive message
+        #region First_Receive: First of receive message
         /// <summary>
         /// Clears the display and the setting labels, then sends "INIT" to start the exchange.
         /// </summary>
-        private void First_Recieve()
+        private void First_Receive()
         {
             this.lst_Rcv_Msg.Items.Clear();
             for (int i = 0; i < this.lbl_Array.Length; i++)
@@ -802,8 +800,8 @@ namespace WinForm_Class_VELRANIX
         /// </summary>
         private void lbl_Result_Resize(object sender, System.EventArgs e)
         {
-            float x_resize = (float)lbl_Result.Size.Width / (float)lbl_Result_Width;
-            float y_resize = (float)lbl_Result.Size.Height / (float)lbl_Result_Height;
+            float x_resize = (float)lbl_Result.Size.Width / lbl_Result_Width;
+            float y_resize = (float)lbl_Result.Size.Height / lbl_Result_Height;
             float rate;
             if (x_resize < y_resize)
             {
@@ -816,11 +814,11 @@ namespace WinForm_Class_VELRANIX
             Font font;
             if (rate > 0)
             {
-                font = new Font(lbl_Reseult_Font.FontFamily, lbl_Reseult_Font.Size * rate);
+                font = new Font(lbl_Result_Font.FontFamily, lbl_Result_Font.Size * rate);
                 // The previous scaled font is released; the design font stays for later resizes.
                 Font old = this.lbl_Result.Font;
                 this.lbl_Result.Font = font;
-                if (old != lbl_Reseult_Font)
+                if (old != lbl_Result_Font)
                 {
                     old.Dispose();
                 }

@@ -13,7 +13,7 @@ namespace WinForm_Class_VELRANIX
     {
         private bool Initialize_Flag = false;
         private bool ignore_detect = false;
-        private const int Conect_Check_Time = 20000;
+        private const int Connect_Check_Time = 20000;
         private const char Char_CR = '\r';
         private const char Char_LF = '\n';
         private const int MAX_COUNT = 1000000;
@@ -30,7 +30,7 @@ namespace WinForm_Class_VELRANIX
         private string port_name;
         private int lbl_Result_Width;
         private int lbl_Result_Height;
-        private Font lbl_Reseult_Font;
+        private Font lbl_Result_Font;
         private Serial_Port.Serial sr_Port = new Serial_Port.Serial();
         private string Folder = "";
         private string FileName = "";
@@ -96,13 +96,13 @@ namespace WinForm_Class_VELRANIX
         private PictureBox pic_Torque;
         private PictureBox pic_Lever;
         private PictureBox pic_Work;
-        private Label label5;
+        private Label lbl_Time_Unit;
         private Label lbl_Time;
         private Label lbl_Base_No;
         private Label label4;
         private Label lbl_Count;
         private Label lbl_Result;
-        private Timer tsl_Timer;
+        private Timer tmr_Panel_Slide;
         private Timer tmr_Reset;
         private Timer tmr_Response;
         private Label label7;
@@ -115,11 +115,11 @@ namespace WinForm_Class_VELRANIX
         private Timer tmr_Port_Check;
         private PictureBox pic_PowderBlue;
         private PictureBox pic_SteelBlue;
-        private Timer tmr_Combp_Sel;
+        private Timer tmr_Combo_Sel;
         private Label lbl_Lever_Ope;
         private PictureBox pic_Lever_Ope;
-        private Label label10;
-        private Label label11;
+        private Label lbl_Data_Header;
+        private Label lbl_Connect_Header;
         private ComboBox cmb_Port;
         private ComboBox cmb_Rate;
         private Label label6;
@@ -183,8 +183,8 @@ namespace WinForm_Class_VELRANIX
             {
                 lbl_Array[i].Text = "";
             }
-            label11.Text = type_ver;
-            label10.Text = label11.Text;
+            lbl_Connect_Header.Text = type_ver;
+            lbl_Data_Header.Text = lbl_Connect_Header.Text;
             cmb_Port.Items.Clear();
             // The port list is filled right away instead of waiting for the first timer tick, so
             // the Connect button state is correct at once.
@@ -232,11 +232,11 @@ namespace WinForm_Class_VELRANIX
                 {
                     case "Pulse":
                         lbl_CNT_T_Title.Text = "Count pulse(c/C)";
-                        label5.Text = "pulse";
+                        lbl_Time_Unit.Text = "pulse";
                         break;
                     default:
                         lbl_CNT_T_Title.Text = "Count timer(c/C)";
-                        label5.Text = "ms";
+                        lbl_Time_Unit.Text = "ms";
                         break;
                 }
             }
@@ -292,7 +292,7 @@ namespace WinForm_Class_VELRANIX
                 }
             }
         }
-        private void UserControl2_Load(object sender, System.EventArgs e)
+        private void ComPortControl_Load(object sender, System.EventArgs e)
         {
             cmb_Rate.Text = "±0%";
             this.cmb_Rate.Enabled = false;
@@ -359,7 +359,7 @@ namespace WinForm_Class_VELRANIX
             sr_Port.Aborted += new Serial_Port.Serial.AbortDelegate(sr_Port_Aborted);
             lbl_Result_Width = lbl_Result.Width;
             lbl_Result_Height = lbl_Result.Height;
-            lbl_Reseult_Font = lbl_Result.Font;
+            lbl_Result_Font = lbl_Result.Font;
             this.lbl_Result.Resize +=
                 new System.EventHandler(this.lbl_Result_Resize);
             txt_Dummy.Select();
@@ -367,33 +367,32 @@ namespace WinForm_Class_VELRANIX
         private void tmr_Port_Check_Tick(object sender, System.EventArgs e)     // COMポート接続チェック
         {
             int i;
-            ArrayList tmp = new ArrayList();
+            ArrayList lost_ports = new ArrayList();
             ArrayList com_no = new ArrayList();
-            string[] s = System.IO.Ports.SerialPort.GetPortNames();
+            string[] port_names = System.IO.Ports.SerialPort.GetPortNames();
             string text;
             // Entries that are no longer reported by the system are collected first and removed
             // after the loop, because the Items collection cannot change while it is being
             // enumerated.
             foreach (string item in cmb_Port.Items)
             {
-                text = item;
-                for (i = 0; i < s.Length; i++)
+                for (i = 0; i < port_names.Length; i++)
                 {
-                    if (s[i] == text)
+                    if (port_names[i] == item)
                     {
                         break;
                     }
                 }
-                if (i == s.Length)
+                if (i == port_names.Length)
                 {
-                    tmp.Add(text);
+                    lost_ports.Add(item);
                 }
             }
-            if (tmp.Count > 0)
+            if (lost_ports.Count > 0)
             {
-                for (i = 0; i < tmp.Count; i++)
+                for (i = 0; i < lost_ports.Count; i++)
                 {
-                    cmb_Port.Items.Remove(tmp[i].ToString());
+                    cmb_Port.Items.Remove(lost_ports[i].ToString());
                 }
                 // If the selected port disappeared, an open link is closed before another port is
                 // picked, so the control never shows a different port than the one in use.
@@ -414,12 +413,11 @@ namespace WinForm_Class_VELRANIX
                     }
                 }
             }
-            foreach (string item in s)
+            foreach (string item in port_names)
             {
-                text = item;
                 // Port names are turned into numbers so the list sorts numerically, e.g. COM10
                 // comes after COM9. A name not of the form "COM<n>" throws here.
-                i = int.Parse(text.Replace("COM", ""));
+                i = int.Parse(item.Replace("COM", ""));
                 com_no.Add(i);
             }
             com_no.Sort();
@@ -446,9 +444,9 @@ namespace WinForm_Class_VELRANIX
                 }
             }
         }
-        private void tsl_Timer_Tick(object sender, System.EventArgs e)
+        private void tmr_Panel_Slide_Tick(object sender, System.EventArgs e)
         {
-            Panel pnl = (Panel)tsl_Timer.Tag;
+            Panel pnl = (Panel)tmr_Panel_Slide.Tag;
             // Each tick slides the panel 50 pixels left until it would reach zero, then parks it
             // at 1 and stops the timer.
             if (pnl.Left - 50 > 0)
@@ -458,7 +456,7 @@ namespace WinForm_Class_VELRANIX
             else
             {
                 pnl.Left = 1;
-                tsl_Timer.Enabled = false;
+                tmr_Panel_Slide.Enabled = false;
             }
         }
         private void tsl_Data_Click(object sender, System.EventArgs e)
@@ -469,8 +467,8 @@ namespace WinForm_Class_VELRANIX
             this.pnl_Data.Visible = true;
             this.pnl_Data.Left = this.pnl_Connect.Width;
             this.pnl_Data.BringToFront();
-            this.tsl_Timer.Tag = pnl_Data;
-            this.tsl_Timer.Enabled = true;
+            this.tmr_Panel_Slide.Tag = pnl_Data;
+            this.tmr_Panel_Slide.Enabled = true;
             this.Cursor = Cursors.Default;
         }
         private void tsl_Connect_Click(object sender, System.EventArgs e)
@@ -481,8 +479,8 @@ namespace WinForm_Class_VELRANIX
             this.pnl_Data.Visible = false;
             this.pnl_Connect.Left = this.pnl_Data.Width;
             this.pnl_Connect.BringToFront();
-            this.tsl_Timer.Tag = pnl_Connect;
-            this.tsl_Timer.Enabled = true;
+            this.tmr_Panel_Slide.Tag = pnl_Connect;
+            this.tmr_Panel_Slide.Enabled = true;
             this.Cursor = Cursors.Default;
         }
         private void tmr_Reset_Tick(object sender, System.EventArgs e)
@@ -655,8 +653,8 @@ namespace WinForm_Class_VELRANIX
                 {
                     if (lbl_Array[i].Tag.ToString() == cmb_Command.Text)
                     {
-                        tmr_Combp_Sel.Tag = i;
-                        tmr_Combp_Sel.Enabled = true;
+                        tmr_Combo_Sel.Tag = i;
+                        tmr_Combo_Sel.Enabled = true;
                         break;
                     }
                 }
@@ -725,10 +723,10 @@ namespace WinForm_Class_VELRANIX
                 }
             }
         }
-        private void tmr_Combp_Sel_Tick(object sender, System.EventArgs e)
+        private void tmr_Combo_Sel_Tick(object sender, System.EventArgs e)
         {
-            tmr_Combp_Sel.Enabled = false;
-            int i = (int)tmr_Combp_Sel.Tag;
+            tmr_Combo_Sel.Enabled = false;
+            int i = (int)tmr_Combo_Sel.Tag;
             // A match on lbl_Array[2] stands for both the c and C commands. Toggling the text
             // between "Sc:" and ":" forces a TextChanged, so Set_Command and the label Tag are
             // rebuilt for the count entry.
