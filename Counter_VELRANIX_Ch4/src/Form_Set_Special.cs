@@ -119,7 +119,7 @@ namespace Counter_VELRANIX_Ch4 {
             public bool Ignore_Flag;                // 受信データの処理要否
         }
         // 「シリアルポート  テスト用 メッセージ表示」デリゲート
-        private delegate void Message_Striing(String msg);
+        private delegate void Message_String(String msg);
         private string[] Set_Term;
         private string[] Set_Name;
         private int[] Set_Width;
@@ -139,12 +139,12 @@ namespace Counter_VELRANIX_Ch4 {
         private delegate void Port_Abort_Delegate(string portname);
 
         /// <summary>
-        /// Received OK Responce
+        /// Received OK Response
         /// </summary>
         private delegate void Rcv_OK_Delegate(int n);
 
         /// <summary>
-        /// Received Ng Responce
+        /// Received Ng Response
         /// </summary>
         private struct RES_INFO {
             public int no;
@@ -156,7 +156,7 @@ namespace Counter_VELRANIX_Ch4 {
         /// Send Process Delegate
         /// </summary>
         /// <param name="id"></param>
-        private delegate void Send_Delagate(int id);
+        private delegate void Send_Delegate(int id);
         private StatusStrip statusStrip1;
         private Panel panel1;
         private GroupBox groupBox1;
@@ -207,7 +207,7 @@ namespace Counter_VELRANIX_Ch4 {
         /// <summary>
         /// フォームロード時
         /// </summary>
-        private void Form_Setting_Load(object sender, EventArgs e) {
+        private void Form_Set_Special_Load(object sender, EventArgs e) {
             // Set Form_Base constant
             MinimumSize = Size;
             // Min and max are pinned to the designer size, so the dialog cannot be resized.
@@ -427,17 +427,17 @@ namespace Counter_VELRANIX_Ch4 {
             this.tmr_Port_Check.Enabled = true;
             // Focus is parked on the dummy text box, so no grid cell starts in edit mode.
             txt_Dummy.Select();
-            Cur_Cell_ReLease(dGV_Set);
+            Cur_Cell_Release(dGV_Set);
             save_flag = false;
         }
         /// <summary>
         /// フォーム表示完了時
         /// </summary>
-        private void Form_Setting_Shown(object sender, EventArgs e) {
+        private void Form_Set_Special_Shown(object sender, EventArgs e) {
             // Releases the current cell again once the form is visible, because showing the form
             // can reselect a cell.
             if (frm_Main.Setting_File != "") {
-                Cur_Cell_ReLease(dGV_Set);
+                Cur_Cell_Release(dGV_Set);
                 mnu_SaveAs.Enabled = true;
             }
         }
@@ -493,7 +493,7 @@ namespace Counter_VELRANIX_Ch4 {
                         dGV_Set[c, r].Value = "";
                     }
                 }
-                Cur_Cell_ReLease(dGV_Set);
+                Cur_Cell_Release(dGV_Set);
                 Read_File(frm_Main.Setting_File);
                 // If the Ch 1 column is still incomplete after the read (its last row is blank),
                 // Default_Value is written into that column.
@@ -502,7 +502,7 @@ namespace Counter_VELRANIX_Ch4 {
                         dGV_Set[2, c].Value = Default_Value[c];
                     }
                 }
-                Cur_Cell_ReLease(dGV_Set);
+                Cur_Cell_Release(dGV_Set);
                 mnu_SaveAs.Enabled = true;
             }
         }
@@ -510,7 +510,7 @@ namespace Counter_VELRANIX_Ch4 {
         /// 設定ファイル書込み（上書き保存）
         /// </summary>
         private void mnu_Save_Click(object sender, EventArgs e) {
-            Cur_Cell_ReLease(dGV_Set);
+            Cur_Cell_Release(dGV_Set);
             Save_File(frm_Main.Setting_File);
         }
         /// <summary>
@@ -548,21 +548,21 @@ namespace Counter_VELRANIX_Ch4 {
             StreamReader sr = new StreamReader(file, enc);
             // Carriage returns are removed first, so CRLF and LF files split into the same lines.
             string fileData = sr.ReadToEnd().Replace("\r", "");
-            string[] str1 = fileData.Split('\n');
+            string[] lines = fileData.Split('\n');
             sr.Close();
-            string[] str2;
+            string[] fields;
             // タイトル行　項目行部読み飛ばして、データ行を読み込む
             int column = 0;
             try {
-                foreach (string str in str1) {
+                foreach (string str in lines) {
                     if (str != "") {
                         // A line containing "//" starts a channel block. Key=value lines after it
                         // go into that channel's column until the next "//" line.
                         if (str.IndexOf("//", 0) >= 0) {
-                            str2 = str.Split(' ');
+                            fields = str.Split(' ');
 
                             // 設定値記入位置の確認と、画面上の古い設定値のクリア
-                            column = (int.Parse(str2[2]) - 1) * 2 + 2;
+                            column = (int.Parse(fields[2]) - 1) * 2 + 2;
                             for (int c = 0; c < dGV_Set.Rows.Count; c++) {
                                 dGV_Set[column, c].Value = "";
                                 dGV_Set[column + 1, c].Value = "";
@@ -570,9 +570,9 @@ namespace Counter_VELRANIX_Ch4 {
                         } else {
                             // A key matches a row name without regard to case. Lines with unknown
                             // keys are skipped.
-                            str2 = str.Split('=');
+                            fields = str.Split('=');
                             for (int c = 0; c < dGV_Set.Rows.Count; c++) {
-                                if (Term_Data[c].ToUpper() == str2[0].ToUpper()) {
+                                if (Term_Data[c].ToUpper() == fields[0].ToUpper()) {
                                     switch (Term_Data[c]) {
                                         case term_Cnt_Pls_Rate:
                                         // Rate, all functions, count, system set and lock are
@@ -582,33 +582,33 @@ namespace Counter_VELRANIX_Ch4 {
                                         case term_Count:
                                         case term_System_Set:
                                         case term_Ope_Lock:
-                                            Set_Dt.Rows[c][column] = str2[1];
+                                            Set_Dt.Rows[c][column] = fields[1];
                                             break;
                                         case term_Cnt_Pls_Min:
                                         case term_Cnt_Pls_Max:
-                                            if (str2[1] != "") {
-                                                Set_Dt.Rows[c][column] = str2[1];
+                                            if (fields[1] != "") {
+                                                Set_Dt.Rows[c][column] = fields[1];
                                             }
                                             break;
                                         case term_WRK_Rst_Tmr:
                                         case term_Rev_Cnt_Tmr:
-                                            if (str2[1] != "") {
+                                            if (fields[1] != "") {
                                                 // Saved files hold bare seconds, such as "1.0". The
                                                 // " s" unit is added back for display, matching what
                                                 // CellEndEdit produces.
-                                                Set_Dt.Rows[c][column] = str2[1] + " s";
+                                                Set_Dt.Rows[c][column] = fields[1] + " s";
                                             }
                                             break;
                                         case term_Ovr_Shrt:
-                                            if (str2[1] != "") {
+                                            if (fields[1] != "") {
                                                 // Reformatting through int drops leading zeros: "03"
                                                 // becomes "3".
-                                                Set_Dt.Rows[c][column] = string.Format("{0:0}", int.Parse(str2[1]));
+                                                Set_Dt.Rows[c][column] = string.Format("{0:0}", int.Parse(fields[1]));
                                             }
                                             break;
                                         case term_Trq_Ign:
-                                            if (str2[1] != "") {
-                                                Set_Dt.Rows[c][column] = str2[1] + " s";
+                                            if (fields[1] != "") {
+                                                Set_Dt.Rows[c][column] = fields[1] + " s";
                                             }
                                             break;
                                     }
@@ -661,7 +661,7 @@ namespace Counter_VELRANIX_Ch4 {
         }
         private void panel1_Click(object sender, EventArgs e) {
             this.lst_COM_Port.SelectedIndex = -1;
-            Cur_Cell_ReLease(dGV_Set);
+            Cur_Cell_Release(dGV_Set);
             Clear_BackColor();
         }
         private void popmnu_Clear_Click(object sender, EventArgs e) {
@@ -672,7 +672,7 @@ namespace Counter_VELRANIX_Ch4 {
                 dGV_Set[col, row].Value = "";
                 dGV_Set[col, row].Style.BackColor = Color.White;
             }
-            Cur_Cell_ReLease(dGV_Set);
+            Cur_Cell_Release(dGV_Set);
             txt_Dummy.Select();
         }
         private void mnu_Popup_MouseEnter(object sender, EventArgs e) {
@@ -880,7 +880,7 @@ namespace Counter_VELRANIX_Ch4 {
                     }
                 }
             } else {
-                Cur_Cell_ReLease(dGView);
+                Cur_Cell_Release(dGView);
             }
         }
         private void dGV_Set_CellEndEdit(object sender, DataGridViewCellEventArgs e) {
@@ -907,7 +907,7 @@ namespace Counter_VELRANIX_Ch4 {
                                 case "15":
                                 case "20":
                                     // Only the rate values offered by the combo are kept.
-                                    Set_Dt.Rows[row][col] = setTerm.ToString();
+                                    Set_Dt.Rows[row][col] = setTerm;
                                     break;
                                 default:
                                     Set_Dt.Rows[row][col] = "";
@@ -1174,40 +1174,38 @@ namespace Counter_VELRANIX_Ch4 {
         }
         private void tmr_Port_Check_Tick(object sender, EventArgs e) {
             int p;
-            ArrayList AL = new ArrayList();
-            ArrayList intAL = new ArrayList();
+            ArrayList lost_ports = new ArrayList();
+            ArrayList com_no = new ArrayList();
             string[] Ports = System.IO.Ports.SerialPort.GetPortNames();
 
             // メニュー表示済みのポートが突然なくなったトラブル対策
-            foreach (string menu in lst_COM_Port.Items) {
-                string port = (string)menu;
+            foreach (string port in lst_COM_Port.Items) {
                 for (p = 0; p < Ports.Length; p++) {
                     if (Ports[p] == port) {
                         break;
                     }
                 }
                 if (p == Ports.Length) {
-                    AL.Add(port);
+                    lost_ports.Add(port);
                 }
             }
-            if (AL.Count > 0) {
-                for (p = 0; p < AL.Count; p++) {
-                    lst_COM_Port.Items.Remove(AL[p].ToString());
+            if (lost_ports.Count > 0) {
+                for (p = 0; p < lost_ports.Count; p++) {
+                    lst_COM_Port.Items.Remove(lost_ports[p].ToString());
                 }
             }
 
             // 新規追加のポートを追加する
             foreach (string port in Ports) {
-                string item = port;
                 // Port names are expected to be "COM" followed by digits, since int.Parse throws
                 // on any other form. Sorting by number puts COM10 after COM9 rather than after
                 // COM1.
-                p = int.Parse(item.Replace("COM", ""));
-                intAL.Add(p);
+                p = int.Parse(port.Replace("COM", ""));
+                com_no.Add(p);
             }
-            intAL.Sort();
+            com_no.Sort();
 
-            foreach (int val in intAL) {
+            foreach (int val in com_no) {
                 string item = "COM" + val.ToString();
                 if (lst_COM_Port.Items.IndexOf(item) < 0) {
                     lst_COM_Port.Items.Add(item);
@@ -1218,7 +1216,7 @@ namespace Counter_VELRANIX_Ch4 {
             // One-shot timer: it disables itself first, so each Enable causes exactly one release.
             this.tmr_Cur_Release.Enabled = false;
             DataGridView dGView = (DataGridView)tmr_Cur_Release.Tag;
-            Cur_Cell_ReLease(dGView);
+            Cur_Cell_Release(dGView);
         }
 
         /// <summary>
@@ -1297,7 +1295,7 @@ namespace Counter_VELRANIX_Ch4 {
         /// filled. Otherwise Set_Command stays empty, and the caller treats that as nothing to
         /// send.
         /// </summary>
-        private void MakeUp_SendCommand(int ch) {
+        private void MakeUp_SendCommand(int col) {
             string stW;
             DataGridView dGView = dGV_Set;
             Set_Command = new ArrayList();
@@ -1308,18 +1306,18 @@ namespace Counter_VELRANIX_Ch4 {
                         break;
                     }
                 }
-                Cur_Cell_ReLease(dGView);
+                Cur_Cell_Release(dGView);
                 if (row == dGView.Rows.Count) {
                     if (Equipment == CONNECTION.IO_Interface) {
                         // IO_Interface first selects the channel: column 2 gives "Sa:1" and column
                         // 8 gives "Sa:4". This extra first command shifts every later command
                         // index by one relative to the grid row.
-                        int n = ch / 2;
+                        int n = col / 2;
                         Set_Command.Add(string.Format("Sa:{0:0}", n));
                     }
-                    stW = dGView[ch, 0].Value.ToString();
+                    stW = dGView[col, 0].Value.ToString();
                     Set_Command.Add(string.Format("SR:{0:0}", int.Parse(stW)));
-                    stW = dGView[ch, 1].Value.ToString();
+                    stW = dGView[col, 1].Value.ToString();
                     if (stW == "On") {
                         // The flag is inverted on the wire: "On" sends SP:0, anything else sends
                         // SP:1.
@@ -1327,46 +1325,46 @@ namespace Counter_VELRANIX_Ch4 {
                     } else {
                         Set_Command.Add("SP:1");
                     }
-                    stW = dGView[ch, 2].Value.ToString();
+                    stW = dGView[col, 2].Value.ToString();
                     Set_Command.Add(string.Format("Sn:{0:00}", int.Parse(stW)));
                     // The decimal point and unit are removed, so the value becomes an integer of
                     // hundredths or tenths. For example "0.40 s" sends Sc:40, "1.0 s" sends St:10,
                     // and a pulse count of 60 sends Sc:60.
-                    stW = dGView[ch, 3].Value.ToString().Replace(".", "").Replace("s" , "").Trim();
+                    stW = dGView[col, 3].Value.ToString().Replace(".", "").Replace("s" , "").Trim();
                     Set_Command.Add(string.Format("Sc:{0:00}", int.Parse(stW)));
-                    stW = dGView[ch, 4].Value.ToString().Replace(".", "").Replace("s", "").Trim();
+                    stW = dGView[col, 4].Value.ToString().Replace(".", "").Replace("s", "").Trim();
                     Set_Command.Add(string.Format("SC:{0:00}", int.Parse(stW)));
-                    stW = dGView[ch, 5].Value.ToString().Replace(".", "").Replace("s", "").Trim();
+                    stW = dGView[col, 5].Value.ToString().Replace(".", "").Replace("s", "").Trim();
                     Set_Command.Add(string.Format("St:{0:00}", int.Parse(stW)));
-                    stW = dGView[ch, 6].Value.ToString().Replace(".", "").Replace("s", "").Trim();
+                    stW = dGView[col, 6].Value.ToString().Replace(".", "").Replace("s", "").Trim();
                     Set_Command.Add(string.Format("Sr:{0:00}", int.Parse(stW)));
-                    stW = dGView[ch, 7].Value.ToString().Replace(".", "");
+                    stW = dGView[col, 7].Value.ToString().Replace(".", "");
                     Set_Command.Add(string.Format("Sd:{0:00}", int.Parse(stW)));
-                    stW = dGView[ch, 8].Value.ToString().Replace(".", "");
+                    stW = dGView[col, 8].Value.ToString().Replace(".", "");
                     Set_Command.Add(string.Format("SU:{0:0}", int.Parse(stW)));
-                    stW = dGView[ch, 9].Value.ToString().Replace(".", "");
+                    stW = dGView[col, 9].Value.ToString().Replace(".", "");
                     if (stW == "Lock") {
                         Set_Command.Add("So:1");
                     } else {
                         Set_Command.Add("So:0");
                     }
-                    stW = dGView[ch, 10].Value.ToString().Replace(".", "").Replace("s", "").Trim();
+                    stW = dGView[col, 10].Value.ToString().Replace(".", "").Replace("s", "").Trim();
                     Set_Command.Add(string.Format("SG:{0:00}", int.Parse(stW)));
-                    Cur_Cell_ReLease(dGView);
+                    Cur_Cell_Release(dGView);
                 }
             }
         }
         /// <summary>
         /// 設定項目を選択した状況で「Set」ボタンを押された時
         /// </summary>
-        private void SendCheckMessage(int ch) {
+        private void SendCheckMessage(int col) {
             // Opens the port if needed and sends the first command. The rest are sent one by one
             // from OK_Response as each reply arrives.
             int n;
             RES_INFO res_info;
             res_info = new RES_INFO();
-            if (ch < dGV_Set.Columns.Count) {
-                MakeUp_SendCommand(ch);
+            if (col < dGV_Set.Columns.Count) {
+                MakeUp_SendCommand(col);
                 if (Set_Command.Count > 0) {
                     // 送受信管理テーブルにデータの登録
                     for (n = 0; n < this.IO_Manage.Length; n++) {
@@ -1379,7 +1377,7 @@ namespace Counter_VELRANIX_Ch4 {
                             IO_Manage[n].send_p = 0;
                             // Results are written into the column to the right of the setting
                             // column being sent.
-                            IO_Manage[n].col = ch + 1;
+                            IO_Manage[n].col = col + 1;
                             IO_Manage[n].send_msg = Set_Command[0].ToString();
                             IO_Manage[n].finish_flag = false;
                             IO_Manage[n].Ignore_Flag = false;
@@ -1387,7 +1385,7 @@ namespace Counter_VELRANIX_Ch4 {
                             IO_Manage[n].chk_timer.Enabled = true;
                         } else {
                             IO_Manage[n].send_p = 0;
-                            IO_Manage[n].col = ch + 1;
+                            IO_Manage[n].col = col + 1;
                             res_info.no = n;
                             res_info.msg = Non_Connect;
                             // A port that cannot be opened is marked "X" on the first row, and the
@@ -1438,7 +1436,7 @@ namespace Counter_VELRANIX_Ch4 {
                     this.btn_Set.BackColor = Color.PeachPuff;
                 }
             }
-            Cur_Cell_ReLease(dGV_Set);
+            Cur_Cell_Release(dGV_Set);
             dGV_Set.Refresh();
         }
 
@@ -1500,7 +1498,7 @@ namespace Counter_VELRANIX_Ch4 {
             return width + 1;
         }
 
-        private void Cur_Cell_ReLease(DataGridView dGView) {
+        private void Cur_Cell_Release(DataGridView dGView) {
             try {
                 // Clearing the current cell ends any edit, which commits it and fires CellEndEdit.
                 // Exceptions are swallowed because this fails when called during certain grid
@@ -1535,7 +1533,7 @@ namespace Counter_VELRANIX_Ch4 {
             // IO_Manage is passed to the UI thread with BeginInvoke.
             Rcv_OK_Delegate rcv_ok = new Rcv_OK_Delegate(OK_Response);
             Rcv_NG_Delegate rcv_ng = new Rcv_NG_Delegate(NG_Response);
-            Send_Delagate send_timer = new Send_Delagate(Send_Timer);
+            Send_Delegate send_timer = new Send_Delegate(Send_Timer);
             RES_INFO res_info;
             res_info = new RES_INFO();
 
@@ -1605,7 +1603,7 @@ namespace Counter_VELRANIX_Ch4 {
         /// </summary>
         /// <param name="n">受信ボードINDEX</param>
         private void OK_Response(int n) {
-            int sel_ch;
+            int sel_row;
             int col;
             RES_INFO res_info;
             res_info = new RES_INFO();
@@ -1663,36 +1661,36 @@ namespace Counter_VELRANIX_Ch4 {
                                 {
                                     // In IO_Interface mode command 0 is "Sa", so command index
                                     // send_p belongs to grid row send_p-1.
-                                    sel_ch = IO_Manage[n].send_p - 1;
+                                    sel_row = IO_Manage[n].send_p - 1;
                                 }
                                 else
                                 {
-                                    sel_ch = IO_Manage[n].send_p;
+                                    sel_row = IO_Manage[n].send_p;
                                 }
                                 col = IO_Manage[n].col;
-                                dGV_Set[col, sel_ch].Value = "OK";
+                                dGV_Set[col, sel_row].Value = "OK";
                                 switch (rx_Str[0])
                                 {
                                     case ("Ac"):
                                     case ("AC"):
                                         // リセット値設定はリアルタイムで表示
-                                        if (Set_Dt.Rows[sel_ch][col - 1].ToString() != rx_Str[1])
+                                        if (Set_Dt.Rows[sel_row][col - 1].ToString() != rx_Str[1])
                                         {
-                                            Set_Dt.Rows[sel_ch][col - 1] = rx_Str[1];
-                                            dGV_Set[col - 1, sel_ch].Style.BackColor = Color.PeachPuff;
+                                            Set_Dt.Rows[sel_row][col - 1] = rx_Str[1];
+                                            dGV_Set[col - 1, sel_row].Style.BackColor = Color.PeachPuff;
                                             lbl_Caution.Visible = true;
                                         }
                                         break;
                                 }
-                                Cur_Cell_ReLease(dGV_Set);
+                                Cur_Cell_Release(dGV_Set);
                                 // 最終項目の場合
-                                if (sel_ch == Set_Dt.Rows.Count - 1)
+                                if (sel_row == Set_Dt.Rows.Count - 1)
                                 {
                                     bool Send_Check_Flag = false;
                                     if (Equipment == CONNECTION.IO_Interface)
                                     {
                                         Select_Col = Select_Col + 2;
-                                        if (Select_Col < 10)
+                                        if (Select_Col < dGV_Set.Columns.Count)
                                         {
                                             SendCheckMessage(Select_Col);
                                             if (Set_Command.Count > 0)
@@ -1796,17 +1794,17 @@ namespace Counter_VELRANIX_Ch4 {
             // command sent (send_p-1 after "Sa" in IO_Interface mode, send_p in Driver mode, and
             // never below row 0), and the port is closed.
             int n = res_info.no;
-            int sel_ch;
+            int sel_row;
             int col;
             string msg = res_info.msg;
             IO_Manage[n].chk_timer.Enabled = false;
             IO_Manage[n].finish_flag = true;    // Send & Receive end
             IO_Manage[n].Ignore_Flag = true;
-            sel_ch = (Equipment == CONNECTION.IO_Interface) ? IO_Manage[n].send_p - 1 : IO_Manage[n].send_p;
+            sel_row = (Equipment == CONNECTION.IO_Interface) ? IO_Manage[n].send_p - 1 : IO_Manage[n].send_p;
             col = IO_Manage[n].col;
-            if (sel_ch < 0) sel_ch = 0;
-            dGV_Set[col, sel_ch].Value = msg;
-            Cur_Cell_ReLease(dGV_Set);
+            if (sel_row < 0) sel_row = 0;
+            dGV_Set[col, sel_row].Value = msg;
+            Cur_Cell_Release(dGV_Set);
             if (IO_Manage[n].sr_port.Status == Serial.STATUS.Open) {
                 // Port closed
                 IO_Manage[n].sr_port.Close_Proc();
@@ -2198,8 +2196,8 @@ namespace Counter_VELRANIX_Ch4 {
             this.StartPosition = System.Windows.Forms.FormStartPosition.Manual;
             this.Tag = "948, 525";
             this.Text = "Environment Setting (Timer)";
-            this.Load += new System.EventHandler(this.Form_Setting_Load);
-            this.Shown += new System.EventHandler(this.Form_Setting_Shown);
+            this.Load += new System.EventHandler(this.Form_Set_Special_Load);
+            this.Shown += new System.EventHandler(this.Form_Set_Special_Shown);
             this.FormClosing += new System.Windows.Forms.FormClosingEventHandler(this.Form_Set_Special_FormClosing);
             this.statusStrip1.ResumeLayout(false);
             this.statusStrip1.PerformLayout();
